@@ -1,0 +1,7 @@
+using System;
+
+namespace com.beltelor.LORVARELLib.dispose {
+  public interface IDisposeTracker<in A> : IDisposable {
+    void track(A a);
+  }
+}
