@@ -6,7 +6,6 @@ using com.beltelor.LORVARELLib.Android.Ads;
 using com.beltelor.LORVARELLib.Android.Bindings;
 using com.beltelor.LORVARELLib.Android.Bindings.android.app;
 using com.beltelor.LORVARELLib.Android.Exts;
-using com.beltelor.LORVARELLib.Android.Functional;
 using com.beltelor.LORVARELLib.Components.DebugConsole;
 using com.beltelor.LORVARELLib.Concurrent;
 using com.beltelor.LORVARELLib.Data;

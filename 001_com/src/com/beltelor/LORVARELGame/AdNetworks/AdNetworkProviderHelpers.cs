@@ -1,0 +1,23 @@
+using System;
+using com.beltelor.LORVARELLib.Concurrent;
+using com.beltelor.LORVARELLib.Functional;
+using com.beltelor.LORVARELLib.Logger;
+
+namespace com.beltelor.LORVARELGame.AdNetworks {
+  public abstract class AdNetworkProviderHelpers {
+    protected static Act<A> loggerAct<A>(AdNetwork network, string evtName) =>
+      a => Log.d.info($"{network} {evtName}: {a}");
+
+    protected static Option<D> createData<D>(D data) => data.some();
+
+    protected static InterstitialFns interstitialFns(
+      AdNetwork network, Action load, Act<AdEventsReport> show,
+      LORVARELLib.Reactive.IObservable<CacheResult> cacheResult, Option<CheckIfHasAdNow> hasAdNow
+    ) => new InterstitialFns(network, load, show, cacheResult, hasAdNow);
+
+    protected static RewardedFns rewardedFns(
+      AdNetwork network, Action load, Fn<Future<bool>> show,
+      LORVARELLib.Reactive.IObservable<CacheResult> cacheResult, Option<CheckIfHasAdNow> hasAdNow
+    ) => new RewardedFns(network, load, show, cacheResult, hasAdNow);
+  }
+}

@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELGame.AdNetworks {
+  public enum CacheResult : byte { Ad, Fail }
+}

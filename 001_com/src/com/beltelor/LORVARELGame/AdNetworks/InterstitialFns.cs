@@ -1,0 +1,23 @@
+using System;
+using com.beltelor.LORVARELLib.Functional;
+
+namespace com.beltelor.LORVARELGame.AdNetworks {
+  public class InterstitialFns {
+    public readonly AdNetwork network;
+    public readonly Action load;
+    public readonly Act<AdEventsReport> show;
+    public readonly LORVARELLib.Reactive.IObservable<CacheResult> cacheResult;
+    public readonly Option<CheckIfHasAdNow> hasAdNow;
+
+    public InterstitialFns(
+      AdNetwork network, Action load, Act<AdEventsReport> show,
+      LORVARELLib.Reactive.IObservable<CacheResult> cacheResult, Option<CheckIfHasAdNow> hasAdNow
+    ) {
+      this.network = network;
+      this.load = load;
+      this.show = show;
+      this.cacheResult = cacheResult;
+      this.hasAdNow = hasAdNow;
+    }
+  }
+}

@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELGame.Configuration {
+  public interface IAdsEnabledWhen { }
+}

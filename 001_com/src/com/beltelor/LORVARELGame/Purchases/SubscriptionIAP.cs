@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELGame.Purchases {
+  public class SubscriptionIAP { }
+}

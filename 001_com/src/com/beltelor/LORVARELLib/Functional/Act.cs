@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELLib.Functional {
+  public delegate void Act<in A>(A a);
+}

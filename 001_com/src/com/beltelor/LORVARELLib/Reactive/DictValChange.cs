@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELLib.Reactive {
+  public struct DictValChange<V> { }
+}
