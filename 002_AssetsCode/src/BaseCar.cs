@@ -8,13 +8,11 @@ using Assets.Code.Cars.components;
 using Assets.Code.Cars.Customizable;
 using Assets.Code.Models;
 using Assets.Code.Screens.PlayScreen;
-using com.beltelor.LORVARELGame.Data;
 using com.beltelor.LORVARELLib.Components.Interfaces;
 using com.beltelor.LORVARELLib.Data;
 using com.beltelor.LORVARELLib.Extensions;
 using com.beltelor.LORVARELLib.Functional;
 using com.beltelor.LORVARELLib.Logger;
-using com.beltelor.LORVARELLib.Reactive;
 using com.beltelor.LORVARELLib.unity_serialization;
 using Assets.Code.Utils;
 using JetBrains.Annotations;
@@ -25,8 +23,8 @@ using UnityEngine.Audio;
 using UnityEngine.Serialization;
 using Color = UnityEngine.Color;
 using Random = UnityEngine.Random;
-using unity_setting_handles;
 namespace Assets.Code {
+  using com.beltelor.LORVARELLib.Reactive;
   [AdvancedInspector(true)]
   public abstract class BaseCar : MonoBehaviour, IMB_LateUpdate {
     #region Movement parameters
@@ -277,6 +275,26 @@ namespace Assets.Code {
     }
 
     #region Init
+
+    public virtual void init(
+      bool realPlayer, Option<WorldBinding.PlayerHp> startingHealth, Option<CarInitData> carInitData, LevelNumber levelNumber
+    ) {
+      this.realPlayer = realPlayer;
+      healthOpt = startingHealth.map(hp => new Health(RxRef.a(hp.hp), hp.maxHP, hp.hp));
+      maybePlayerCar = carInitData.map(createPlayerCar);
+      body.centerOfMass = centerOfMass.localPosition;
+      var triggers = (
+        GetComponent<com.beltelor.LORVARELLib.Components.OnTriggerEnter2DForwarder>() ??
+        gameObject.AddComponent<com.beltelor.LORVARELLib.Components.OnTriggerEnter2DForwarder>()
+      ).trigger;
+      _finishTrigger = triggers.filter(c => c.isTrigger && c.CompareTag("Finish"));
+      _carTrigger = triggers.filter(c => {
+        var other = c.GetComponentInParent<BaseCar>();
+        return c.isTrigger && other && other != this;
+      });
+      modifiedMaxSpeed = startingMaxSpeed;
+      resetState();
+    }
 
     public struct CarLevelInitData : IEquatable<CarLevelInitData> {
       public readonly CarBinding carBinding;

@@ -1,0 +1,3 @@
+namespace com.beltelor.LORVARELLib.Data {
+  public struct UnityLayer { }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace com.beltelor.LORVARELLib.Utilities {
+  [Serializable]
+  public class GraphicStyle { }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Code.LevelBlocks {
+  public class LevelBlockBinding : MonoBehaviour { }
+}

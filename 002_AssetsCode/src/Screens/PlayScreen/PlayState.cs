@@ -1,0 +1,3 @@
+namespace Assets.Code.Screens.PlayScreen {
+  public enum PlayState : byte { PLAYING, PAUSED }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Assets.Code {
+  public class WorldBackgroundBinding : MonoBehaviour { }
+}
