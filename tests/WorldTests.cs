@@ -73,6 +73,7 @@ namespace Tests {
 
     [Fact]
     public void iconsTextsAndIapChecks() {
+      Assert.Equal(new Scene().world.customizationBackgroundData.value, world.customizationBackgroundData.value);
       Assert.Equal("play", world.worldSelectPlayIcon.name);
       Scene.set(world, "_optionalPlayIconWorldSelect", new Sprite { name = "world play" });
       Assert.Equal("world play", world.worldSelectPlayIcon.name);

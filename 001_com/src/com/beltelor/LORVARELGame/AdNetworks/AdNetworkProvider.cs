@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.beltelor.LORVARELGame.Configuration;
+using com.beltelor.LORVARELLib.Concurrent;
 using com.beltelor.LORVARELLib.Functional;
 using UnityEngine;
 
@@ -15,10 +16,10 @@ namespace com.beltelor.LORVARELGame.AdNetworks {
 
     public class Fns {
       public readonly AdNetwork network;
-      public readonly InterstitialFns interstitial;
-      public readonly RewardedFns rewarded;
+      public readonly AdFns<Act<AdEventsReport>> interstitial;
+      public readonly AdFns<Fn<Future<bool>>> rewarded;
 
-      public Fns(AdNetwork network, InterstitialFns interstitial, RewardedFns rewarded) {
+      public Fns(AdNetwork network, AdFns<Act<AdEventsReport>> interstitial, AdFns<Fn<Future<bool>>> rewarded) {
         this.network = network;
         this.interstitial = interstitial;
         this.rewarded = rewarded;
@@ -34,12 +35,12 @@ namespace com.beltelor.LORVARELGame.AdNetworks {
       public AdNetwork network { get; }
       readonly RuntimePlatform[] platforms;
       readonly Func<InitData, Option<Data>> init;
-      readonly Func<Data, InterstitialFns> interstitial;
-      readonly Func<Data, RewardedFns> rewarded;
+      readonly Func<Data, AdFns<Act<AdEventsReport>>> interstitial;
+      readonly Func<Data, AdFns<Fn<Future<bool>>>> rewarded;
 
       public Factory(
         AdNetwork network, IEnumerable<RuntimePlatform> platforms, Func<InitData, Option<Data>> init,
-        object banner, Func<Data, InterstitialFns> interstitial, Func<Data, RewardedFns> rewarded, object offerwall
+        object banner, Func<Data, AdFns<Act<AdEventsReport>>> interstitial, Func<Data, AdFns<Fn<Future<bool>>>> rewarded, object offerwall
       ) {
         this.network = network;
         this.platforms = platforms.ToArray();

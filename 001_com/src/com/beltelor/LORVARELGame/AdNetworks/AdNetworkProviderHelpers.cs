@@ -10,14 +10,14 @@ namespace com.beltelor.LORVARELGame.AdNetworks {
 
     protected static Option<D> createData<D>(D data) => data.some();
 
-    protected static InterstitialFns interstitialFns(
+    protected static AdFns<Act<AdEventsReport>> interstitialFns(
       AdNetwork network, Action load, Act<AdEventsReport> show,
       LORVARELLib.Reactive.IObservable<CacheResult> cacheResult, Option<CheckIfHasAdNow> hasAdNow
-    ) => new InterstitialFns(network, load, show, cacheResult, hasAdNow);
+    ) => new AdFns<Act<AdEventsReport>>(network, load, show, cacheResult, hasAdNow);
 
-    protected static RewardedFns rewardedFns(
+    protected static AdFns<Fn<Future<bool>>> rewardedFns(
       AdNetwork network, Action load, Fn<Future<bool>> show,
       LORVARELLib.Reactive.IObservable<CacheResult> cacheResult, Option<CheckIfHasAdNow> hasAdNow
-    ) => new RewardedFns(network, load, show, cacheResult, hasAdNow);
+    ) => new AdFns<Fn<Future<bool>>>(network, load, show, cacheResult, hasAdNow);
   }
 }
