@@ -89,7 +89,7 @@ namespace Tests {
       Assert.Equal(0.9f, friction.friction);
       Assert.Equal(0.4f, wheelMaterial.friction);
       Assert.Equal(-0.3f, car.body.centerOfMass.y);
-      Assert.Equal(200f, (float) typeof(BaseCar).GetField("maxTiltSpeed", (System.Reflection.BindingFlags) 36).GetValue(car));
+      Assert.Equal(200f, (float) typeof(BaseCar).GetField("maxTiltSpeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(car));
     }
 
     [Fact]
