@@ -36,7 +36,6 @@ namespace UnityEngine {
     public bool isTrigger;
     public PhysicsMaterial2D sharedMaterial;
     public bool touching;
-    public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     public bool IsTouchingLayers(int layerMask = ~0) => touching;
   }
 
