@@ -7,6 +7,7 @@ using Assets.Code.Utils;
 using com.beltelor.LORVARELGame.AdNetworks;
 using com.beltelor.LORVARELGame.Configuration;
 using com.beltelor.LORVARELGame.Vendor;
+using com.beltelor.LORVARELLib.Concurrent;
 using com.beltelor.LORVARELLib.Data;
 using com.beltelor.LORVARELLib.Functional;
 using com.beltelor.LORVARELLib.Logger;
@@ -64,7 +65,11 @@ namespace Example {
 
       if (args.Length > 3) {
         var www = SentryAppAggregator.sendPing(new SentryAPI.DSN(new Uri(args[3])), "Program", new VersionNumber(1, 2, 3), Log.d);
-        for (var i = 0; i < 500 && !www.isDone; i++) Thread.Sleep(10);
+        for (var i = 0; i < 500 && !www.isDone; i++) {
+          Thread.Sleep(10);
+          ASync.behaviour.resumeCoroutines();
+        }
+        ASync.behaviour.resumeCoroutines();
         Console.WriteLine($"ping: {www.error ?? "sent"}");
       }
     }

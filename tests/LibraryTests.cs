@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 using com.beltelor.LORVARELGame;
 using com.beltelor.LORVARELGame.AdNetworks;
 using com.beltelor.LORVARELGame.Configuration;
@@ -126,7 +125,7 @@ namespace Tests {
     }
 
     [Fact]
-    public async Task sentryPingPostsAppPlatformAndVersion() {
+    public void sentryPingPostsAppPlatformAndVersion() {
       var probe = new TcpListener(IPAddress.Loopback, 0);
       probe.Start();
       var port = ((IPEndPoint) probe.LocalEndpoint).Port;
@@ -141,11 +140,14 @@ namespace Tests {
         var www = SentryAppAggregator.sendPing(dsn, "cars", new VersionNumber(1, 2, 3, '_'), Log.d);
         Log.d.level = Log.Level.INFO;
 
-        var ctx = await server.GetContextAsync().WaitAsync(TimeSpan.FromSeconds(10));
+        var ctx = server.GetContextAsync().WaitAsync(TimeSpan.FromSeconds(10)).Result;
         Assert.Equal("/ping", ctx.Request.Url.AbsolutePath);
         Assert.Equal("app=cars&platform=Android&version=1.2.3", new StreamReader(ctx.Request.InputStream).ReadToEnd());
         ctx.Response.Close();
-        for (var i = 0; i < 500 && !logs.has("POST done"); i++) Thread.Sleep(10);
+        for (var i = 0; i < 500 && !logs.has("POST done"); i++) {
+          Thread.Sleep(10);
+          ASync.behaviour.resumeCoroutines();
+        }
         Assert.True(www.isDone);
         Assert.True(logs.has($"sendPing to http://127.0.0.1:{port}/ping with cars (v1_2_3)"));
         Assert.True(logs.has("SentryAppAggregator: POST done"));

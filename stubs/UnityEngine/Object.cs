@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine object model (Object, GameObject, Component): only the members
 // that the project calls. Unity itself is not rebuilt; the example and the tests do the engine's part.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -53,7 +54,19 @@ namespace UnityEngine {
     public bool enabled = true;
   }
 
-  public class MonoBehaviour : Behaviour { }
+  public sealed class Coroutine { }
+
+  public class MonoBehaviour : Behaviour {
+    readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+
+    public Coroutine StartCoroutine(IEnumerator routine) {
+      if (routine.MoveNext()) coroutines.Add(routine);
+      return new Coroutine();
+    }
+
+    // The engine's part: a frame resumes each running coroutine once.
+    public void resumeCoroutines() => coroutines.RemoveAll(c => !c.MoveNext());
+  }
 
   public sealed class GameObject : Object {
     internal readonly List<Component> components = new List<Component>();
