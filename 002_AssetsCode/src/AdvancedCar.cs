@@ -39,7 +39,7 @@ namespace Assets.Code
             var velocity = body.velocity.magnitude;
             if (body.velocity.x > 0 && velocity > calculatedMaxSpeed) driveMode = DriveMode.Nothing;
             var accelerate = driveMode != DriveMode.Nothing;
-            var speed = -wheelSpeed * calculatedBoost * 1 * 1;
+            var speed = -wheelSpeed * calculatedBoost;
             if (driveMode == DriveMode.AccelerateBackward) speed *= -1;
             if (!accelerate) speed = 0;
             handleTilt(tilt, tiltStrength, maxTiltSpeed, body);
