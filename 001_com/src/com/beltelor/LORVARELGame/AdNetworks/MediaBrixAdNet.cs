@@ -83,8 +83,7 @@ namespace com.beltelor.LORVARELGame.AdNetworks {
       new AdNetworkProvider.Factory<FactoryData>(
         NETWORK, new []{RuntimePlatform.Android},
         initData => {
-          var lorvarel = initData.cfg;
-          var cfg = lorvarel.mediabrix;
+          var cfg = initData.cfg.mediabrix;
           var listener = new MediabrixEventListener();
           if (LORVARELGame.adNetworkLogging.value) {
             listener.apiInitialized += loggerAct<string>(NETWORK, nameof(MediabrixEventListener.apiInitialized));
