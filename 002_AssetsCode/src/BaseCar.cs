@@ -8,6 +8,7 @@ using Assets.Code.Cars.components;
 using Assets.Code.Cars.Customizable;
 using Assets.Code.Models;
 using Assets.Code.Screens.PlayScreen;
+using com.beltelor.LORVARELLib.Components;
 using com.beltelor.LORVARELLib.Components.Interfaces;
 using com.beltelor.LORVARELLib.Data;
 using com.beltelor.LORVARELLib.Extensions;
@@ -201,9 +202,8 @@ namespace Assets.Code {
     }
 
     public void LateUpdate() {
-      var maybePlayerCar = this.maybePlayerCar.isSome;
-      if (maybePlayerCar) {
-        var playerCar = this.maybePlayerCar.__unsafeGetValue;
+      if (maybePlayerCar.isSome) {
+        var playerCar = maybePlayerCar.__unsafeGetValue;
         playerCar.sprites.lateUpdate(wheelPositionsLocked, playerCar.carAudioPlayer, lastDriveMode, lastWheelCollision);
       }
     }
@@ -284,8 +284,8 @@ namespace Assets.Code {
       maybePlayerCar = carInitData.map(createPlayerCar);
       body.centerOfMass = centerOfMass.localPosition;
       var triggers = (
-        GetComponent<com.beltelor.LORVARELLib.Components.OnTriggerEnter2DForwarder>() ??
-        gameObject.AddComponent<com.beltelor.LORVARELLib.Components.OnTriggerEnter2DForwarder>()
+        GetComponent<OnTriggerEnter2DForwarder>() ??
+        gameObject.AddComponent<OnTriggerEnter2DForwarder>()
       ).trigger;
       _finishTrigger = triggers.filter(c => c.isTrigger && c.CompareTag("Finish"));
       _carTrigger = triggers.filter(c => {
