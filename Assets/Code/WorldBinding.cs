@@ -283,7 +283,7 @@ namespace Assets.Code {
     [SerializeField, Group(GROUP_SOUNDS), NotNull]
     CarAudioSickDataSOOption _sickCarAudioData;
 
-    public Option<SickCarAudioData> sickCarAudioData => (UnityOption<SickCarAudioData>)_sickCarAudioData;
+    public Option<SickCarAudioData> sickCarAudioData => _sickCarAudioData;
 
     [SerializeField, NotNull, Inspect(nameof(displayMaxHp))]
     UnityOptionInt _playerMaxHp;
